@@ -33,7 +33,7 @@ public class BeastAI : MonoBehaviour
 		bool isOnWall = false;
 
 		// Search for stuff within 2 raidus
-		foreach(var pos in HexGrid.AxialRangeSpiral(hexObject.hexPos, 2))
+		foreach(var pos in HexGrid.AxialRangeSpiral(hexObject.hexPos, 2, 0))
 		{
 			foreach(var hexObj in HexSpace.instance.GetHexObjects(pos))
 			{

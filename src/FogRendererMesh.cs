@@ -4,13 +4,6 @@ using Poly2Tri;
 using System.Collections.Generic;
 using System.Linq;
 
-public enum FogRendererMeshDrawTypes
-{
-	Corners,
-	MiddleSides,
-	Both
-}
-
 public class FogRendererMesh : MonoBehaviour 
 {
 	public MeshFilter				targetMesh;

@@ -15,5 +15,6 @@ public enum GoodsType
 	StructurePrefab,
 	Weapons,
 	RawMaterials,
-	FoodStuffs
+	FoodStuffs,
+	Libido
 }

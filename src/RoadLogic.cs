@@ -42,7 +42,7 @@ public class RoadLogic : MonoBehaviour {
 		foreach(Vector2 n in HexGrid.AxialNeighbors(hexObject.hexPos)){
 
 			//get objects in neightbour cell
-			HexObject[] objectsInHex = HexSpace.instance.GetHexObjects(n);
+			var objectsInHex = HexSpace.instance.GetHexObjects(n);
 
 			//check each object for a RoadLogic component
 			foreach(HexObject h in objectsInHex){
