@@ -43,7 +43,7 @@ public class Player {
 		int count;
 		string command = w.Length > 0 ? w[0] : string.Empty;
 		if(!argumentCounts.TryGetValue(command, out count) || count != n.Length || n.Any(float.IsNaN)) {
-			return "Unknown command: " + line;
+			return "Unknown command: " + line + "\n";
 		}
 		string extra = string.Empty;
 		switch(command) {
@@ -56,7 +56,7 @@ public class Player {
 		case "drag":
 			UnitControl unit = HexSpace.instance.GetHexObjects(new Vector2(n[0], n[1])).Select(h => h.GetComponent<UnitControl>()).FirstOrDefault(u => u != null);
 			if(unit == null) {
-				return "No unit of yours at " + n[0] + "," + n[1];
+				return "No unit of yours at " + n[0] + "," + n[1] + "\n";
 			}
 			pointer.worldPosition = HexGrid.AxialToWorld(unit.hexObject.hexPos);
 			unit.OnBeginDrag(pointer);
@@ -72,7 +72,7 @@ public class Player {
 		case "pick":
 			RolePick[] picks = scene.roleSelectScroll.GetComponentsInChildren<RolePick>();
 			if(n[0] < 1 || n[0] > picks.Length) {
-				return "No role pick " + n[0] + " on screen";
+				return "No role pick " + n[0] + " on screen\n";
 			}
 			picks[(int)n[0] - 1].SelectRole();
 			break;

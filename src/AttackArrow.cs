@@ -53,8 +53,8 @@ public class AttackArrow : MonoBehaviour
 			targetMark.GetComponent<MeshRenderer>().material.SetColor("_TintColor", Color.grey);
 		}
 		
-		// The click is not checked against distance, so a target beyond one hex can still be hit.
-		if(Input.GetMouseButton(0) && UnitViewer.instance.hoverHexObject != originObj && UnitViewer.instance.hoverHexObject != null)
+		// The click attacks only a target within one hex, where the marker shows green.
+		if(Input.GetMouseButton(0) && HexGrid.GetAxialDistance(originObj.hexPos, UnitViewer.instance.hoverHexPos) <= 1 && UnitViewer.instance.hoverHexObject != originObj && UnitViewer.instance.hoverHexObject != null)
 		{
 			var obj = UnitViewer.instance.hoverHexObject;
 			

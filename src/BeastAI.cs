@@ -126,8 +126,8 @@ public class BeastAI : MonoBehaviour
 		// Nothing found, wander to a random neighbor
 		else
 		{
-			// Range's int overload excludes 5, so the sixth neighbour is never chosen.
-			HexSpace.instance.MoveHexObject(hexObject, HexGrid.AxialNeighbors(hexObject.hexPos)[Random.Range(0, 5)]);
+			// Range's int overload excludes 6, so any of the six neighbours can be chosen.
+			HexSpace.instance.MoveHexObject(hexObject, HexGrid.AxialNeighbors(hexObject.hexPos)[Random.Range(0, 6)]);
 			return;
 		}
 		

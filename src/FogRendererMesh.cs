@@ -79,9 +79,9 @@ public class FogRendererMesh : MonoBehaviour
 			foreach(DelaunayTriangle triangle in polygon.Triangles)
 			{
 				mesh.DrawTriangle(
-					new Vector3((float)triangle.Points[0].X, 0f, (float)triangle.Points[0].Y), 
-					new Vector3((float)triangle.Points[1].X, 0f, (float)triangle.Points[1].Y),
-					new Vector3((float)triangle.Points[2].X, 0f, (float)triangle.Points[2].Y)
+					new Vector3((float)triangle.Points[0].X, 0f, -(float)triangle.Points[0].Y), 
+					new Vector3((float)triangle.Points[1].X, 0f, -(float)triangle.Points[1].Y),
+					new Vector3((float)triangle.Points[2].X, 0f, -(float)triangle.Points[2].Y)
 				);
 			}
 			
@@ -224,13 +224,13 @@ public class FogRendererMesh : MonoBehaviour
 	{
 		// Update vision hexes
 		visionHexes.Clear();
-		// Iterates a copy because RemoveActor changes the list; a removed actor still adds its
-		// vision for this pass.
+		// Iterates a copy because RemoveActor changes the list; a removed actor adds no vision.
 		foreach(var actor in actors.ToList())
 		{
 			if(actor.GetComponent<UnitControl>() == null)
 			{
 				RemoveActor(actor);
+				continue;
 			}
 			visionHexes.UnionWith(HexGrid.AxialRange(actor.hexPos, actor.visionRange));
 		}

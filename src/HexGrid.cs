@@ -263,9 +263,9 @@ public class HexGrid {
     public static List<Vector2> AxialRangeSpiral(Vector2 pos, int totalRadius, int startRotation) {
         List<Vector2> hexes = new List<Vector2>();
         hexes.Add(pos);
-        // The bound is exclusive, so totalRadius 3 yields the centre plus rings 1 and 2, for 19
+        // The bound is inclusive, so totalRadius 2 yields the centre plus rings 1 and 2, for 19
         // cells.
-        for(int r = 1; r < totalRadius; r++) {
+        for(int r = 1; r <= totalRadius; r++) {
             Vector2 cur = RotationToAxial(startRotation) * r;
             for(int side = 0; side < 6; side++) {
                 Vector2 dir = RotationToAxial(side + startRotation + 2);
@@ -408,7 +408,11 @@ public class HexGrid {
         int steps = GetAxialDistance(fromHex, toHex);
         List<Vector2> points = new List<Vector2>();
         // The loop samples steps+1 points, ends included. When from equals to, steps is 0 and
-        // i/steps gives NaN.
+        // the line is that one hex.
+        if(steps == 0) {
+            points.Add(fromHex);
+            return points;
+        }
         for(float i = 0; i < steps+1; i++) {
             points.Add(RoundAxialPos((fromHex * (1f-(1f * i / steps))) + (toHex * 1f * i / steps)));
         }

@@ -30,10 +30,10 @@ public class HudView : MonoBehaviour {
 	}
 
 	public void AddLogAtHex (HexObjectLogItem logItem) {
-		RemoveLogs(logItems.Where(l => l.turn < logItem.turn).ToList());
 		logItems.Add(logItem);
 		leaveTimes[logItem] = Time.time + logItem.expire;
 		UpdateHudItem(logItem.hexPos);
+		RemoveLogs(logItems.Where(l => l.turn < logItem.turn).ToList());
 	}
 
 	void RemoveLogs (List<HexObjectLogItem> leaving) {

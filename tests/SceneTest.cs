@@ -17,4 +17,20 @@ public abstract class SceneTest {
 		player = new Player(scene);
 		player.Wait(Player.frameTime);
 	}
+
+	// A tick as HexSpace runs it, then one frame for the destroys and starts it leaves.
+	protected void Tick () {
+		scene.hexSpace.DoTick();
+		player.Wait(Player.frameTime);
+	}
+
+	// Takes the beast off the map, for tests that it would disturb.
+	protected void Calm () {
+		Object.Destroy(scene.beast.gameObject);
+		player.Wait(Player.frameTime);
+	}
+
+	protected static void Near (Vector3 expected, Vector3 actual) {
+		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);
+	}
 }

@@ -64,9 +64,10 @@ namespace UnityEngine
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
-						f.SetValue(to, CopyValue(f.GetValue(from), map));
+				if (t != typeof(MonoBehaviour))
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
+							f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)
