@@ -5,8 +5,8 @@ using System.Linq;
 
 /// <summary>
 /// The floating log: one item per hex that has lines, showing that hex's lines newest last, each
-/// in its colour. A line of a later turn sends the earlier turns' lines away, and a line with an
-/// expire time leaves that many seconds after it came.
+/// in its colour. A line of a later turn sends the hex's earlier turns' lines away, and a line
+/// with an expire time leaves that many seconds after it came.
 /// </summary>
 public class HudView : MonoBehaviour {
 
@@ -33,7 +33,7 @@ public class HudView : MonoBehaviour {
 		logItems.Add(logItem);
 		leaveTimes[logItem] = Time.time + logItem.expire;
 		UpdateHudItem(logItem.hexPos);
-		RemoveLogs(logItems.Where(l => l.turn < logItem.turn).ToList());
+		RemoveLogs(logItems.Where(l => l.hexPos == logItem.hexPos && l.turn < logItem.turn).ToList());
 	}
 
 	void RemoveLogs (List<HexObjectLogItem> leaving) {

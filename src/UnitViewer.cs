@@ -42,6 +42,9 @@ public class UnitViewer : MonoBehaviour {
 			selected.HexObjectUpdated -= OnHexObjectUpdated;
 		}
 		selected = hexObject;
+		foreach(Transform child in roleSelectScroll.transform) {
+			Destroy(child.gameObject);
+		}
 		if(selected != null) {
 			selected.HexObjectUpdated += OnHexObjectUpdated;
 			if(selected.type == HexObjectType.Unit && selected.GetComponent<UnitControl>()) {
@@ -78,9 +81,6 @@ public class UnitViewer : MonoBehaviour {
 	// One pick per role: Builders for each pile here that builds something, Haulers for each
 	// pile here, every other role once.
 	void FillRolePicks () {
-		foreach(Transform child in roleSelectScroll.transform) {
-			Destroy(child.gameObject);
-		}
 		List<HexObject> hexObjects = HexSpace.instance.GetHexObjects(selected.hexPos);
 		foreach(RoleType roleType in System.Enum.GetValues(typeof(RoleType))) {
 			if(roleType == RoleType.Builders || roleType == RoleType.Haulers) {

@@ -53,6 +53,7 @@ public class ControlTests : SceneTest {
 		Assert.Equal(Vector2.zero, scene.exiles[0].hexPos);
 		Assert.Equal(2f, scene.exiles[0].moves);
 		Assert.StartsWith("No unit", player.Do("drag 0 20 0 21"));
+		Assert.StartsWith("Unknown command", player.Do("drag 0 0"));
 	}
 
 	[Fact]

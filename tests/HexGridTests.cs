@@ -24,7 +24,7 @@ public class HexGridTests {
 		Assert.Equal(210f, HexGrid.RotationToAngle(2));
 		Assert.Equal(2, HexGrid.AngleToRotation(210));
 		Vector3 direction = HexGrid.AxialToCubeDirection(new Vector2(2, -1));
-		Assert.Equal(-direction, HexGrid.RotateCubeDirection(direction, 3));
+		Assert.Equal(direction * -1, HexGrid.RotateCubeDirection(direction, 3));
 		Assert.Equal(direction, HexGrid.RotateCubeDirection(HexGrid.RotateCubeDirection(direction, 4), 2));
 		Assert.Equal(new[] { new Vector2(3, -1) }, HexGrid.RotateAxialHexes(new[] { new Vector2(3, -1) }.ToList(), new Vector2(2, -1), 6 * 7));
 		Assert.Equal(new[] { new Vector2(1, -1) }, HexGrid.RotateAxialHexes(new[] { new Vector2(3, -1) }.ToList(), new Vector2(2, -1), 3));

@@ -18,7 +18,7 @@ public class HudTests : SceneTest {
 		scene.hexSpace.tickNr = 1;
 		exile.AddLog("Later", Color.green);
 		Assert.Equal("<color=#00FF00FF>Later</color>", item.text);
-		Assert.False(scene.hudView.hexHudItems.ContainsKey(new Vector2(2, 0)));
+		Assert.Equal("<color=#00FF00FF>Elsewhere</color>", scene.hudView.hexHudItems[new Vector2(2, 0)].text);
 	}
 
 	[Fact]

@@ -21,7 +21,6 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData
 	{
 		public Vector3 worldPosition;
-		public Vector2 position;
 		public Vector2 scrollDelta;
 	}
 
