@@ -107,26 +107,34 @@ public class HexGrid {
     }
 
     /// <summary>
-    /// Weights the sector index by the size of that component. Only one branch ever contributes,
-    /// and a zero direction divides by a magnitude of 0.
+    /// Weights each component's sector index by the size of that component. A zero direction
+    /// gives 0, as in CubeDirectionToRotation.
     /// </summary>
     public static float CubeDirectionToRotationAverage(Vector3 direction) {
         float res = 0f;
 
         if(direction.x > 0) {
             res += direction.x * ((direction.y > 0) ? (6.0f) : 0.0f);
-        } else if(direction.y > 0) {
+        }
+        if(direction.y > 0) {
             res += direction.y * (5.0f);
-        } else if(direction.z > 0) {
+        }
+        if(direction.z > 0) {
             res += direction.z * (1.0f);
-        } else if(direction.x < 0) {
+        }
+        if(direction.x < 0) {
             res += (-direction.x) * (3.0f);
-        } else if(direction.y < 0) {
+        }
+        if(direction.y < 0) {
             res += (-direction.y) * (2.0f);
-        } else if(direction.z < 0) {
+        }
+        if(direction.z < 0) {
             res += (-direction.z) * (4.0f);
         }
 
+        if(GetCubeDirectionMagnitude(direction) == 0) {
+            return 0f;
+        }
         return res / GetCubeDirectionMagnitude(direction);
     }
     

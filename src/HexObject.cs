@@ -169,8 +169,8 @@ public class HexObject : MonoBehaviour, IEventSystemHandler, IPointerClickHandle
 				AddLog("Eat: -1 Food reserve", UnitViewer.instance.foodReserves.color);
 				if(health < healthMax) {
 					// Healing and hunger damage are both a tenth of healthMax, rounded. A
-					// healthMax below 5 gives 0.
-					int heal = Mathf.RoundToInt(healthMax / 10.0f);
+					// healthMax below 5 gives 0. Healing stops at healthMax.
+					int heal = Mathf.Min(Mathf.RoundToInt(healthMax / 10.0f), healthMax - health);
 					health = health + heal;
 					AddLog("Ate: +" + heal + " Health", UnitViewer.instance.health.color);
 				}

@@ -29,6 +29,9 @@ public class HexGridTests {
 		Assert.Equal(new[] { new Vector2(3, -1) }, HexGrid.RotateAxialHexes(new[] { new Vector2(3, -1) }.ToList(), new Vector2(2, -1), 6 * 7));
 		Assert.Equal(new[] { new Vector2(1, -1) }, HexGrid.RotateAxialHexes(new[] { new Vector2(3, -1) }.ToList(), new Vector2(2, -1), 3));
 		Assert.Equal(1, HexGrid.CubeDirectionToRotation(new Vector3(0, -1, 1)));
+		// Between rotation 0 (counted as 6) and 5 each component weighs in; no direction gives 0.
+		Assert.Equal(5.5f, HexGrid.CubeDirectionToRotationAverage(new Vector3(1, 1, 0)));
+		Assert.Equal(0f, HexGrid.CubeDirectionToRotationAverage(Vector3.zero));
 	}
 
 	[Fact]
