@@ -114,22 +114,22 @@ public class HexGrid {
         float res = 0f;
 
         if(direction.x > 0) {
-            res += direction.x * ((direction.y > 0) ? (6.0f) : 0.0f);
+            res += direction.x * ((direction.y > 0) ? 6f : 0f);
         }
         if(direction.y > 0) {
-            res += direction.y * (5.0f);
+            res += direction.y * 5f;
         }
         if(direction.z > 0) {
-            res += direction.z * (1.0f);
+            res += direction.z;
         }
         if(direction.x < 0) {
-            res += (-direction.x) * (3.0f);
+            res += -direction.x * 3f;
         }
         if(direction.y < 0) {
-            res += (-direction.y) * (2.0f);
+            res += -direction.y * 2f;
         }
         if(direction.z < 0) {
-            res += (-direction.z) * (4.0f);
+            res += -direction.z * 4f;
         }
 
         if(GetCubeDirectionMagnitude(direction) == 0) {
@@ -227,9 +227,9 @@ public class HexGrid {
         if(hexTurned) {
             // Inverse of AxialToWorldLocal after hexWorldOffset is removed. The result is
             // fractional and needs RoundAxialPos to land on a tile.
-            return new Vector2(0.6666667f * worldPos.x / hexSize, (-0.33333334f * worldPos.x + 0.33333334f * Mathf.Sqrt(3) * worldPos.z) / hexSize);
+            return new Vector2(2f / 3f * worldPos.x / hexSize, (-1f / 3f * worldPos.x + 1f / 3f * Mathf.Sqrt(3) * worldPos.z) / hexSize);
         } else {
-            return new Vector2((0.33333334f * Mathf.Sqrt(3) * worldPos.x - 0.33333334f * worldPos.z) / hexSize, 0.6666667f * worldPos.z / hexSize);
+            return new Vector2((1f / 3f * Mathf.Sqrt(3) * worldPos.x - 1f / 3f * worldPos.z) / hexSize, 2f / 3f * worldPos.z / hexSize);
         }
     }
     
@@ -422,7 +422,7 @@ public class HexGrid {
             return points;
         }
         for(float i = 0; i < steps+1; i++) {
-            points.Add(RoundAxialPos((fromHex * (1f-(1f * i / steps))) + (toHex * 1f * i / steps)));
+            points.Add(RoundAxialPos(fromHex * (1f - i / steps) + toHex * i / steps));
         }
         return points;
     }

@@ -131,7 +131,7 @@ public class HexObject : MonoBehaviour, IEventSystemHandler, IPointerClickHandle
 				}
 
 
-				foodStuffs.amount = (foodStuffs.amount + 5);
+				foodStuffs.amount += 5;
 				foodStuffs.AddLog("Grown: +5 " + foodStuffs.name, UnitViewer.instance.goodsAmount.color);
 			}
 		}
@@ -164,7 +164,7 @@ public class HexObject : MonoBehaviour, IEventSystemHandler, IPointerClickHandle
 			}
 			if(foodReserves > 0) {
 				foodReserves--;
-				rebellion = rebellion + (5);
+				rebellion += 5;
 				AddLog("This place: +5 Madness", UnitViewer.instance.rebellion.color);
 				AddLog("Eat: -1 Food reserve", UnitViewer.instance.foodReserves.color);
 				if(health < healthMax) {
@@ -176,7 +176,7 @@ public class HexObject : MonoBehaviour, IEventSystemHandler, IPointerClickHandle
 				}
 			} else {
 				int dmg = Mathf.RoundToInt(healthMax / 10.0f);
-				health = health - (dmg);
+				health -= dmg;
 				AddLog("Hunger: -" + dmg + " Health", UnitViewer.instance.health.color);
 				rebellion = rebellion + 10;
 				AddLog("Hunger: +10 Madness", UnitViewer.instance.rebellion.color);

@@ -25,7 +25,7 @@ public class SeedWeirdTrees : MonoBehaviour {
 			if( !HexSpace.instance.objectsByHex.ContainsKey( hexPos ) ){
 				
 				//alright, we are allowed to create object in this position
-				HexObject newObject = (NGUITools.AddChild(this.gameObject, treePrefab)).GetComponent<HexObject>();
+				HexObject newObject = NGUITools.AddChild(this.gameObject, treePrefab).GetComponent<HexObject>();
 				newObject.name = newObject.name.Replace("(Clone)", string.Empty);
 				newObject.hexPos = hexPos;
 				HexSpace.instance.AddHexObject( newObject );
