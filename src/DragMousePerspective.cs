@@ -106,13 +106,13 @@ public class DragMousePerspective : MonoBehaviour, IBeginDragHandler, IEventSyst
 				Ray ray0 = this.camera.ScreenPointToRay (Input.mousePosition);
 				
 				// Ray length to the y = 0 plane; only valid while the ray points downward.
-				float x = ray0.origin.y / -ray0.direction.y;
-				float y = zoomVelocity * scrollDelta;
+				float groundDistance = ray0.origin.y / -ray0.direction.y;
+				float zoomStep = zoomVelocity * scrollDelta;
 				// Clamping the step keeps the camera's distance to the ground between zoomMin and
 				// zoomMax.
-				float z = Mathf.Clamp(y, x - zoomMax, x - zoomMin);
+				float clampedStep = Mathf.Clamp(zoomStep, groundDistance - zoomMax, groundDistance - zoomMin);
 				
-				Vector3 offset = ray0.GetPoint( z);
+				Vector3 offset = ray0.GetPoint( clampedStep);
 	
 				Vector3 moveBack = (offset - this.transform.position);
 				// Only the part of the move along the camera's local tilt goes to the camera; the
@@ -139,9 +139,9 @@ public class DragMousePerspective : MonoBehaviour, IBeginDragHandler, IEventSyst
 		Ray ray0 = this.camera.ScreenPointToRay (Input.mousePosition);
 		
 		// Distance along the ray to the ground plane y = 0.
-		float x = ray0.origin.y / -ray0.direction.y;
+		float groundDistance = ray0.origin.y / -ray0.direction.y;
 		
-		return ray0.GetPoint(x);
+		return ray0.GetPoint(groundDistance);
 	}
 	
 	public void SetFocus (Vector3 focus)

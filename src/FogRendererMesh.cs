@@ -86,10 +86,10 @@ public class FogRendererMesh : MonoBehaviour
 			}
 			
 			// Calculate uvs
-			foreach(var vertice in mesh.vertices)
+			foreach(var vertex in mesh.vertices)
 			{
 				// Maps ±meshDimensions to UV 0..2 around the origin, e.g. x = 0 gives u = 1.
-				mesh.uvs.Add(new Vector2(vertice.x + meshDimensions / 2f, vertice.z + meshDimensions / 2f) / meshDimensions * 2f);
+				mesh.uvs.Add(new Vector2(vertex.x + meshDimensions / 2f, vertex.z + meshDimensions / 2f) / meshDimensions * 2f);
 			}
 			
 			// Apply to mesh
@@ -272,14 +272,14 @@ public class FogRendererMesh : MonoBehaviour
 				return true;
 			
 			// World position of this hex
-			var camPos = HexGrid.AxialToWorldLocal(hex);
+			var hexWorldPos = HexGrid.AxialToWorldLocal(hex);
 
 			// Check if space is free, keep tracing the outline
 			if(!visionHexes.Contains(neighbors[checkSide]))
 			{
 				if(pointDrawMode == FogRendererMeshDrawTypes.Corners || pointDrawMode == FogRendererMeshDrawTypes.Both)
 				{
-					var pos1 = camPos + hexCornerOffsets[checkSide * 2];
+					var pos1 = hexWorldPos + hexCornerOffsets[checkSide * 2];
 					// Z is negated to match the sign used when the triangles are turned back into
 					// vertices.
 					hexOutline.Add( new PolygonPoint(pos1.x, -pos1.z));
@@ -287,7 +287,7 @@ public class FogRendererMesh : MonoBehaviour
 				
 				if(pointDrawMode == FogRendererMeshDrawTypes.MiddleSides || pointDrawMode == FogRendererMeshDrawTypes.Both)
 				{
-					var pos2 = camPos + hexCornerOffsets[checkSide * 2 + 1];
+					var pos2 = hexWorldPos + hexCornerOffsets[checkSide * 2 + 1];
 					hexOutline.Add( new PolygonPoint(pos2.x, -pos2.z));
 				}
 				
@@ -315,7 +315,7 @@ public class FogRendererMesh : MonoBehaviour
 					{
 						// Adds the closing corner of the last free side before turning into the
 						// visible neighbour.
-						var cornerStop = camPos + hexCornerOffsets[lastSide * 2 + 2];
+						var cornerStop = hexWorldPos + hexCornerOffsets[lastSide * 2 + 2];
 						hexOutline.Add( new PolygonPoint(cornerStop.x, -cornerStop.z));
 					}
 				}

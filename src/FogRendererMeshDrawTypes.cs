@@ -1,8 +1,5 @@
 using UnityEngine;
 
-// *****************************************************
-// GoGui
-// *****************************************************
 public enum FogRendererMeshDrawTypes
 {
 	/// <summary>
